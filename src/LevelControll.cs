@@ -8,6 +8,15 @@ public class LevelControll : MonoBehaviour
     // Start is called before the first frame update
     void Start()
     {
+        LoadLevels();
+    }
+
+    /// <summary>
+    /// Locks the levels, then unlocks those up to the saved maximum. R_UIManager calls it after
+    /// its ad.
+    /// </summary>
+    public void LoadLevels()
+    {
         // Clamps saved progress to 27, the highest index the loops below use. The level array
         // needs at least 28 entries.
         if (PlayerPrefs.GetInt("LevelNumberMax", 1) >= 27)

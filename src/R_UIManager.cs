@@ -15,7 +15,7 @@ public class R_UIManager : Singleton<R_UIManager>
     public Sprite on;
     public Sprite off;
     public Image MusicBtn;
-        public LevelManager level;
+        public LevelControll level;
     public GameObject Grid;
     /// <summary>
     /// Static and separate from MainUIController.m_i, so each controller shows its mask once per
