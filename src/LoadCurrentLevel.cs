@@ -6,8 +6,8 @@ public class LoadCurrentLevel : MonoBehaviour
     // Start is called before the first frame update
     void Start()
     {
-        // UpdateLevelNumber reloads levelNumber from the saved "LevelNumber", which replaces the 1
-        // assigned here.
+        // UpdateLevelNumber reloads levelNumber from the saved "LevelNumber"; with none saved, the 1
+        // assigned here stays.
         if (PlayerPrefsManager.levelNumber == 0)
         {
             PlayerPrefsManager.levelNumber = 1;

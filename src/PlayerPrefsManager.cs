@@ -23,11 +23,11 @@ public class PlayerPrefsManager : MonoBehaviour
 	}
 
 	/// <summary>
-	/// Replaces levelNumber with the saved "LevelNumber" value. A missing key gives 0.
+	/// Replaces levelNumber with the saved "LevelNumber" value. A missing key keeps levelNumber.
 	/// </summary>
 	public static void UpdateLevelNumber()
 	{
-		levelNumber = PlayerPrefs.GetInt(LevelNumber);
+		levelNumber = PlayerPrefs.GetInt(LevelNumber, levelNumber);
 		PlayerPrefs.Save();
 	}
 

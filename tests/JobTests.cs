@@ -267,7 +267,7 @@ public class JobTests
     public void LoaderContinuesAtTheSavedLevel()
     {
         Launch(30);
-        Assert.Equal(0, Engine.scene);
+        Assert.Equal(1, Engine.scene);
         Launch(30, "LevelNumber=5");
         Assert.Equal(5, Engine.scene);
         Engine.Reset();
