@@ -42,7 +42,7 @@ public class MainUIController : MonoBehaviour
                 setBeforeShowAd(new System.Action(() =>
                 {
                     // Stops scaled time while the ad covers the screen. This also stalls the
-                    // maskmask wait.
+                    // HideMaskAfterTwoSeconds wait.
                     Time.timeScale = 0;
                 })).
                 setAfterShowAd(new System.Action(() =>
@@ -111,12 +111,13 @@ public class MainUIController : MonoBehaviour
 
     private void ShowMenu()
     {
-        // maskmask increments m_i, so the mask appears only on the first ShowMenu per session.
+        // HideMaskAfterTwoSeconds increments m_i, so the mask appears only on the first ShowMenu
+        // per session.
         if (m_i == 0)
         {
             mask.SetActive(true);
             PlayBtn.SetActive(false);
-            StartCoroutine(maskmask());
+            StartCoroutine(HideMaskAfterTwoSeconds());
             for (int i = 0; i < YinsiBtn.Length; i++)
             {
                 YinsiBtn[i].SetActive(false);
@@ -133,7 +134,7 @@ public class MainUIController : MonoBehaviour
         }
 
     }
-    IEnumerator maskmask()
+    IEnumerator HideMaskAfterTwoSeconds()
     {
         // Incremented before the wait, so a second ShowMenu during the two seconds takes the
         // no-mask branch.

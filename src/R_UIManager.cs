@@ -91,7 +91,7 @@ public class R_UIManager : Singleton<R_UIManager>
         {
             mask.SetActive(true);
             PlayBtn.SetActive(false);
-            StartCoroutine(maskmask());
+            StartCoroutine(HideMaskAfterTwoSeconds());
         }
         else
         {
@@ -104,7 +104,7 @@ public class R_UIManager : Singleton<R_UIManager>
     /// m_i rises before the wait, so a repeat ShowMenu, such as from AgreeThis, shows PlayBtn
     /// without a second mask.
     /// </summary>
-    IEnumerator maskmask()
+    IEnumerator HideMaskAfterTwoSeconds()
     {
         m_i++;
         yield return new WaitForSeconds(2);
