@@ -16,7 +16,7 @@ public class MainUIController : MonoBehaviour
     /// Static, so it keeps its value across scene reloads. After the first mask, later visits skip
     /// straight to the play button.
     /// </summary>
-    public static int m_i = 0;
+    public static int maskShowCount = 0;
     public GameObject mask;
     public GameObject PlayBtn;
     public GameObject CloseBtn;
@@ -111,9 +111,9 @@ public class MainUIController : MonoBehaviour
 
     private void ShowMenu()
     {
-        // HideMaskAfterTwoSeconds increments m_i, so the mask appears only on the first ShowMenu
-        // per session.
-        if (m_i == 0)
+        // HideMaskAfterTwoSeconds increments maskShowCount, so the mask appears only on the first
+        // ShowMenu per session.
+        if (maskShowCount == 0)
         {
             mask.SetActive(true);
             PlayBtn.SetActive(false);
@@ -138,7 +138,7 @@ public class MainUIController : MonoBehaviour
     {
         // Incremented before the wait, so a second ShowMenu during the two seconds takes the
         // no-mask branch.
-        m_i++;
+        maskShowCount++;
         // WaitForSeconds uses scaled time, so the delay does not advance while timeScale is 0.
         yield return new WaitForSeconds(2);
         mask.SetActive(false);

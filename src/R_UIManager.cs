@@ -18,10 +18,10 @@ public class R_UIManager : Singleton<R_UIManager>
         public LevelControll level;
     public GameObject Grid;
     /// <summary>
-    /// Static and separate from MainUIController.m_i, so each controller shows its mask once per
-    /// session.
+    /// Static and separate from MainUIController.maskShowCount, so each controller shows its mask
+    /// once per session.
     /// </summary>
-    public static int m_i = 0;
+    public static int maskShowCount = 0;
     public GameObject mask;
     public GameObject PlayBtn;
     public GameObject CloseBtn;
@@ -87,7 +87,7 @@ public class R_UIManager : Singleton<R_UIManager>
         _levelPanel.SetActive(false);
         _mainPanel.SetActive(true);
        
-        if (m_i == 0)
+        if (maskShowCount == 0)
         {
             mask.SetActive(true);
             PlayBtn.SetActive(false);
@@ -101,12 +101,12 @@ public class R_UIManager : Singleton<R_UIManager>
     }
 
     /// <summary>
-    /// m_i rises before the wait, so a repeat ShowMenu, such as from AgreeThis, shows PlayBtn
-    /// without a second mask.
+    /// maskShowCount rises before the wait, so a repeat ShowMenu, such as from AgreeThis, shows
+    /// PlayBtn without a second mask.
     /// </summary>
     IEnumerator HideMaskAfterTwoSeconds()
     {
-        m_i++;
+        maskShowCount++;
         yield return new WaitForSeconds(2);
         mask.SetActive(false);
         PlayBtn.gameObject.SetActive(true);

@@ -45,8 +45,8 @@ public class JobTests
     // A new run of the program, PlayerPrefs kept.
     void Relaunch(int scene)
     {
-        MainUIController.m_i = 0;
-        R_UIManager.m_i = 0;
+        MainUIController.maskShowCount = 0;
+        R_UIManager.maskShowCount = 0;
         PlayerPrefsManager.levelNumber = 0;
         GameDateManager.instance = new GameDateManager();
         AndroidAdapter.instance = ad = new AdProbe();
