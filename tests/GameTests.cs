@@ -30,8 +30,8 @@ class AdProbe : AndroidAdapter
     }
 }
 
-// One test a job of JOBS.md, then the rules they rest on, through the start's scenes.
-public class JobTests
+// One test for each thing the game does, then the rules they rest on, through the start's scenes.
+public class GameTests
 {
     AdProbe ad;
 
